@@ -183,11 +183,17 @@ public class JobTests
         Load("GameScene");
         RatRopeScript rope = Find("Rope").GetComponent<RatRopeScript>();
         Transform gate = Find("SewerGate").transform;
+        // The rat has left the rope's trigger on; the player at the rope still cannot pull it.
+        Run(1, KeyCode.E);
+        Place("Rat", 11, 5);
+        FPSController.powerTimer = 0.01f;
+        Run(2);
         Place("Player", 10, 5);
         Run(1, KeyCode.F);
         Assert.False(rope.isOpen);
 
         Place("Player", 0, 0);
+        Place("Rat", 0, 5);
         Run(1, KeyCode.E);
         Place("Rat", 10, 5);
         Run(1, KeyCode.F);
