@@ -39,7 +39,11 @@ public class RatTorchScript : MonoBehaviour {
         currentGameObject = FPSController.currentGameObject;
         // Reaching checkpoint 5 lights the torch without any interaction from the rat.
         if (!isOnFire && FPSController.checkpoint == 5)
+        {
+            isOnFire = true;
             SetOnFire();
+            this.GetComponent<MeshRenderer>().enabled = false;
+        }
         if (Input.GetKeyDown(KeyCode.F) && inTorchTrigger && currentGameObject.tag == "Rat")
         {
             RaycastHit hit;

@@ -226,6 +226,10 @@ public class JobTests
         SceneManager.LoadScene("GameScene");
         Run(2);
         Assert.NotNull(Find("Fire"));
+        Assert.False(Find("Torch").GetComponent<MeshRenderer>().enabled);
+        // Lit once on reload: the task's few seconds run out instead of starting again each frame.
+        Run(210);
+        Assert.True(FPSController.powerTimer <= 0);
     }
 
     [Fact]
