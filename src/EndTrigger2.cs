@@ -9,13 +9,13 @@ public class EndTrigger2 : MonoBehaviour
     public GameObject guard9;
     public GameObject guard10;
     private bool step1;
-    private OpenDoorScript door1;
+    private OpenDoorScript door2;
     public static bool step2;
     // Start is called before the first frame update
     void Start() {
         step1 = false;
         step2 = false;
-        door1 = GameObject.Find("cage_door2Pivot").GetComponent<OpenDoorScript>();
+        door2 = GameObject.Find("cage_door2Pivot").GetComponent<OpenDoorScript>();
     }
 
     // Update is called once per frame
